@@ -149,7 +149,7 @@ namespace Drarotra.Hangman
             
             // The text is split only on single spaces, so line breaks and other whitespace stay
             // inside the pieces.
-            _wordsOrPhrases = beltalin.parseWordsViaSinglespaceDelimeter(sFileContents);
+            _wordsOrPhrases = TextHelper.parseWordsViaSinglespaceDelimeter(sFileContents);
             _wordsOfMinLength = calcNumWordsOfMinLength();
         }
 
@@ -250,7 +250,7 @@ namespace Drarotra.Hangman
             {
                 for (int x = 0; x < _wordsOrPhrases.Length; x++)
                 {
-                    string[] workingWords = beltalin.parseWordsViaSinglespaceDelimeter(_wordsOrPhrases[x]);
+                    string[] workingWords = TextHelper.parseWordsViaSinglespaceDelimeter(_wordsOrPhrases[x]);
                     foreach(var workingWord in workingWords)
                     {
                         if (workingWord.Length >= _minWordLength)
@@ -262,7 +262,7 @@ namespace Drarotra.Hangman
             }
             else
             {
-                wordsOfMinLength = beltalin.numWordsOfMinimumLength(_wordsOrPhrases, _minWordLength);
+                wordsOfMinLength = TextHelper.numWordsOfMinimumLength(_wordsOrPhrases, _minWordLength);
             }
             return wordsOfMinLength;
         }
@@ -615,7 +615,7 @@ namespace Drarotra.Hangman
         {
             _errMsg = "ObbeVik.dll has determined that there are NO words of at least the minimum ";
             _errMsg += "required length (" + MinWordLength.ToString() + " characters) that were passed to ";
-            _errMsg += "to the Hangman constructor.  If the constructor argument was derived from a text ";
+            _errMsg += "the Hangman constructor.  If the constructor argument was derived from a text ";
             _errMsg += "file, try a different file.";
         }
 
@@ -651,7 +651,7 @@ namespace Drarotra.Hangman
                 {
                     int selectedPuzzleAsciiLetter = Convert.ToInt32(selectedPuzzleAsCharArray[x]);
 
-                    if (beltalin.isAsciiForUpperCaseLetter(selectedPuzzleAsciiLetter) == true)
+                    if (TextHelper.isAsciiForUpperCaseLetter(selectedPuzzleAsciiLetter) == true)
                     {
                         const int TranslationForLowercase = 32;
                         selectedPuzzleAsciiLetter += TranslationForLowercase;
