@@ -210,7 +210,7 @@ namespace Drarotra.OftenNeededMethods {
             return value;
         }
         public static string getSHA1(string ipString) {
-            SHA1 sha = new SHA1CryptoServiceProvider();
+            using SHA1 sha = new SHA1CryptoServiceProvider();
             // Encoding.Default is the machine's ANSI code page. Non-ASCII input can therefore hash
             // differently on machines with different code pages.
             byte[] data = Encoding.Default.GetBytes(ipString.ToCharArray());
@@ -466,7 +466,7 @@ namespace Drarotra.OftenNeededMethods {
         }
         public static int returnRandomIntegerBetweenMin_And_MaxMinusOne(int min, int max)
         {
-            Random r = new Random((int)DateTime.Now.Ticks / 10000);     // Random number gen based on current time.
+            Random r = Random.Shared;     // One shared generator, so draws in the same millisecond differ.
             // max is exclusive. Next throws ArgumentOutOfRangeException when min > max.
             int randomNumber = r.Next(min, max);
             return randomNumber;
@@ -611,14 +611,14 @@ namespace Drarotra.OftenNeededMethods {
                 {
                     // i counts each word plus its trailing space. With charCount 10, "aaaa bbbb
                     // cccc" gives 5 and 10, then 15 > 10, so the break goes before "cccc" and i
-                    // restarts at 0.
+                    // restarts with the 5 of "cccc ".
                     i += words[j].Length + 1;
                     // The first word is never preceded by a break, even when it is longer than
                     // charCount.
                     if (j != 0 && i > charCount)
                     {
                         builder.Append(breakText);
-                        i = 0;
+                        i = words[j].Length + 1;
                     }
                     builder.Append(words[j] + ' ');
                 }

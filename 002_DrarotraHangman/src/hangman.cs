@@ -311,7 +311,7 @@ namespace Drarotra.Hangman
 
             do
             {
-                Random rndNum = new Random((int)DateTime.Now.Ticks / 10000);
+                Random rndNum = Random.Shared;
                 int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
                 // Only the first two characters are compared with the markers. An entry shorter
@@ -346,7 +346,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = new Random((int)DateTime.Now.Ticks / 10000);
+                Random rndNum = Random.Shared;
                 int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
@@ -373,7 +373,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = new Random((int)DateTime.Now.Ticks / 10000);
+                Random rndNum = Random.Shared;
                 int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
@@ -396,7 +396,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = new Random((int)DateTime.Now.Ticks / 10000);
+                Random rndNum = Random.Shared;
                 int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
@@ -419,7 +419,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = new Random((int)DateTime.Now.Ticks / 10000);
+                Random rndNum = Random.Shared;
                 int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
@@ -442,7 +442,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = new Random((int)DateTime.Now.Ticks / 10000);
+                Random rndNum = Random.Shared;
                 int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
@@ -461,8 +461,29 @@ namespace Drarotra.Hangman
             }
         }
 
+        /// <summary>
+        /// True when the entry can be drawn in the current theme: the regular theme takes a
+        /// non-empty entry without a marker, a themed round an entry that starts with its marker.
+        /// </summary>
+        private bool entryFitsTheme(string entry)
+        {
+            string[] markers = { BeforeAndAfterMarker, SameNameMarker, LandmarkMarker, OccupationMarker, TriviaMarker };
+            if (_theme == 0)
+            {
+                return entry != String.Empty && !markers.Any(m => entry.StartsWith(m, StringComparison.Ordinal));
+            }
+            return _theme > 0 && _theme <= markers.Length && entry.StartsWith(markers[_theme - 1], StringComparison.Ordinal);
+        }
+
         private void randomlySetSelectedPuzzle()
         {
+            // The draw loops below end only on an entry that fits the theme, so none is entered
+            // without one.
+            if (WordsOrPhrases.Any(entryFitsTheme) == false)
+            {
+                return;
+            }
+
             switch (_theme)
             {
                 case 0:
@@ -499,8 +520,8 @@ namespace Drarotra.Hangman
         }
 
         /// <summary>
-        /// This marks the game as running before a puzzle is picked. In word mode the pick can
-        /// still be left empty when no entry reaches the minimum length.
+        /// This marks the game as running before a puzzle is picked. The pick is left empty when no
+        /// entry fits the theme, or in word mode when no fitting entry reaches the minimum length.
         /// </summary>
         private void selectIndividualWordOrPhraseAsPuzzle()
         {
@@ -518,11 +539,13 @@ namespace Drarotra.Hangman
 
         private void setSelectedPuzzleForIndividualWord()
         {
-            if (WordsOfMinLength > 0)
+            // A themed word must reach the minimum length once its two-character marker is stripped.
+            if (WordsOfMinLength > 0 &&
+                WordsOrPhrases.Any(w => entryFitsTheme(w) && w.Length - (_theme == 0 ? 0 : 2) >= _minWordLength))
             {
                 int randomlyChosenTries = 0;
                 // The draw repeats until the chosen word has at least the minimum length. The
-                // WordsOfMinLength > 0 check above means at least one such word was counted.
+                // check above means at least one such word fits the theme.
                 while (SelectedPuzzle.Length < _minWordLength)
                 {
                     randomlyChosenTries += 1;
@@ -617,6 +640,13 @@ namespace Drarotra.Hangman
             _errMsg += "required length (" + MinWordLength.ToString() + " characters) that were passed to ";
             _errMsg += "the Hangman constructor.  If the constructor argument was derived from a text ";
             _errMsg += "file, try a different file.";
+        }
+
+        private void setErrMsg_NoPuzzleForTheme()
+        {
+            _errMsg = "ObbeVik.dll has found no word or phrase for puzzle theme " + Theme.ToString() + " among those ";
+            _errMsg += "passed to the Hangman constructor.  A themed entry starts with its theme's marker and, in ";
+            _errMsg += "word mode, still has the minimum length without it.  A regular entry has no marker.";
         }
 
         public void endGame()
@@ -741,11 +771,18 @@ namespace Drarotra.Hangman
                 return start_succeeded;
             }
 
-            // This is checked only after a puzzle has already been picked, so the game can be
-            // flagged as running even when startNewGame returns Failed here.
+            // This is checked only after a puzzle has already been picked, so the game that the
+            // pick marked as running is ended again when startNewGame returns Failed here.
             if (_wordsOfMinLength == 0)
             {
                 setErrMsg_ZeroWordsOfMinimumLength();
+                endGame();
+                return Failed;
+            }
+            if (_selectedPuzzle == String.Empty)
+            {
+                setErrMsg_NoPuzzleForTheme();
+                endGame();
                 return Failed;
             }
             return start_succeeded;

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Drarotra.Hangman;
 using Xunit;
 
@@ -133,6 +134,31 @@ namespace Drarotra.Tests
             var shortWords = new hangman("at be of", MaskChar, 3, 0, 0);
             Assert.Equal(hangman.Failed, shortWords.startNewGame());
             Assert.Contains("NO words of at least the minimum required length (3 characters)", shortWords.ErrorMsg);
+        }
+
+        // A draw that never ends fails the test instead of hanging it.
+        private static int startNewGameWithinSeconds(hangman game)
+        {
+            Task<int> start = Task.Run(game.startNewGame);
+            Assert.True(start.Wait(TimeSpan.FromSeconds(5)), "startNewGame did not return");
+            return start.Result;
+        }
+
+        [Fact]
+        public void StartFailsWhenNoEntryFitsTheThemeInsteadOfDrawingForever()
+        {
+            var noMarker = new hangman(new[] { "Plain phrase" }, MaskChar, 3, (int)hangman.PuzzleTheme.Landmark, 0);
+            Assert.Equal(hangman.Failed, startNewGameWithinSeconds(noMarker));
+            Assert.False(noMarker.blnGameRunning);
+            Assert.StartsWith("ObbeVik.dll has found no word or phrase for puzzle theme 3", noMarker.ErrorMsg);
+
+            var onlyMarked = new hangman(new[] { "$_Marked phrase" }, MaskChar, 3, 0, 0);
+            Assert.Equal(hangman.Failed, startNewGameWithinSeconds(onlyMarked));
+
+            // "@_Ab" is long enough only with its marker.
+            var shortThemed = new hangman("@_Ab @_Cd other words", MaskChar, 3, (int)hangman.PuzzleTheme.Landmark, 0);
+            Assert.Equal(hangman.Failed, startNewGameWithinSeconds(shortThemed));
+            Assert.False(shortThemed.blnGameRunning);
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using Drarotra.OftenNeededMethods;
 using Xunit;
 
@@ -23,6 +23,8 @@ namespace Drarotra.Tests
         {
             Assert.Equal("abcd|efgh|ij", TextHelper.wordWrapper("abcdefghij", 4, true, "|"));
             Assert.Equal("aaaa bbbb |cccc", TextHelper.wordWrapper("aaaa bbbb cccc", 10, false, "|"));
+            // The word that opens a new line counts toward that line.
+            Assert.Equal("aaaa bbbb |cccc dddd |eeee", TextHelper.wordWrapper("aaaa bbbb cccc dddd eeee", 10, false, "|"));
         }
 
         [Fact]
@@ -148,12 +150,14 @@ namespace Drarotra.Tests
         [Fact]
         public void RandomIntegerStaysBetweenMinAndMaxMinusOne()
         {
-            // The generator is seeded by the clock in milliseconds, so each draw waits for a new seed.
-            for (int i = 0; i < 20; i++)
+            var draws = new HashSet<int>();
+            for (int i = 0; i < 100; i++)
             {
-                Thread.Sleep(1);
                 Assert.Equal(3, TextHelper.returnRandomIntegerBetweenMin_And_MaxMinusOne(3, 4));
+                draws.Add(TextHelper.returnRandomIntegerBetweenMin_And_MaxMinusOne(0, 1000000));
             }
+            // Draws in quick succession differ.
+            Assert.True(draws.Count > 50);
         }
     }
 }
