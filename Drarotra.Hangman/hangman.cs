@@ -47,7 +47,7 @@ namespace Drarotra.Hangman
 
         /// <summary>
         /// The int theme passed to the constructor follows this order: 0 = Regular through 5 =
-        /// Trivia. randomlySetSelectedPuzzle switches on those numbers.
+        /// Trivia. randomlySetSelectedPuzzle switches on those values.
         /// </summary>
         public enum PuzzleTheme
         {
@@ -468,7 +468,7 @@ namespace Drarotra.Hangman
         private bool entryFitsTheme(string entry)
         {
             string[] markers = { BeforeAndAfterMarker, SameNameMarker, LandmarkMarker, OccupationMarker, TriviaMarker };
-            if (_theme == 0)
+            if (_theme == (int)PuzzleTheme.Regular)
             {
                 return entry != String.Empty && !markers.Any(m => entry.StartsWith(m, StringComparison.Ordinal));
             }
@@ -484,34 +484,34 @@ namespace Drarotra.Hangman
                 return;
             }
 
-            switch (_theme)
+            switch ((PuzzleTheme)_theme)
             {
-                case 0:
+                case PuzzleTheme.Regular:
                 {
                     setRegularThemedPuzzle();
                     break;
                 }
-                case 1:
+                case PuzzleTheme.BeforeAndAfter:
                 {
                     setBeforeAndAfterThemedPuzzle();
                     break;
                 }
-                case 2:
+                case PuzzleTheme.SameName:
                 {
                     setSameNameThemedPuzzle();
                     break;
                 }
-                case 3:
+                case PuzzleTheme.Landmark:
                 {
                     setLandmarkThemedPuzzle();
                     break;
                 }
-                case 4:
+                case PuzzleTheme.Occupation:
                 {
                     setOccupationThemedPuzzle();
                     break;
                 }
-                case 5:
+                case PuzzleTheme.Trivia:
                 {
                     setTriviaThemedPuzzle();
                     break;
@@ -541,7 +541,7 @@ namespace Drarotra.Hangman
         {
             // A themed word must reach the minimum length once its two-character marker is stripped.
             if (WordsOfMinLength > 0 &&
-                WordsOrPhrases.Any(w => entryFitsTheme(w) && w.Length - (_theme == 0 ? 0 : 2) >= _minWordLength))
+                WordsOrPhrases.Any(w => entryFitsTheme(w) && w.Length - (_theme == (int)PuzzleTheme.Regular ? 0 : 2) >= _minWordLength))
             {
                 int randomlyChosenTries = 0;
                 // The draw repeats until the chosen word has at least the minimum length. The
@@ -582,7 +582,7 @@ namespace Drarotra.Hangman
             if (_wrongGuesses.Length == 0)
             {
                 int tempScore = _score;
-                if (_theme == 0)
+                if (_theme == (int)PuzzleTheme.Regular)
                 {
                     // For a perfect solve the bonus is the puzzle length times the points per
                     // character. For example, a 10-character puzzle earns 10*5 = 50 in the regular
@@ -714,7 +714,7 @@ namespace Drarotra.Hangman
 
                 // Only themed bonus rounds take off points for a miss. In the regular theme a miss
                 // is only recorded.
-                if (_theme != 0)
+                if (_theme != (int)PuzzleTheme.Regular)
                 {
                     decrementScoreForWrongGuessInBonusGame();
                 }
