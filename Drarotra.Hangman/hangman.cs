@@ -311,8 +311,7 @@ namespace Drarotra.Hangman
 
             do
             {
-                Random rndNum = Random.Shared;
-                int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
+                int randomIndex = Random.Shared.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
                 // Only the first two characters are compared with the markers. An entry shorter
                 // than two characters is compared as a whole, so it can never match a marker.
@@ -346,8 +345,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = Random.Shared;
-                int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
+                int randomIndex = Random.Shared.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
             // For a themed round only entries that start with this marker are accepted. The
@@ -373,8 +371,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = Random.Shared;
-                int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
+                int randomIndex = Random.Shared.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
             while (_selectedPuzzle == String.Empty ||
@@ -396,8 +393,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = Random.Shared;
-                int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
+                int randomIndex = Random.Shared.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
             while (_selectedPuzzle == String.Empty ||
@@ -419,8 +415,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = Random.Shared;
-                int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
+                int randomIndex = Random.Shared.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
             while (_selectedPuzzle == String.Empty ||
@@ -442,8 +437,7 @@ namespace Drarotra.Hangman
         {
             do
             {
-                Random rndNum = Random.Shared;
-                int randomIndex = rndNum.Next(0, WordsOrPhrases.Length);
+                int randomIndex = Random.Shared.Next(0, WordsOrPhrases.Length);
                 _selectedPuzzle = WordsOrPhrases[randomIndex];
             }
             while (_selectedPuzzle == String.Empty ||
@@ -661,7 +655,6 @@ namespace Drarotra.Hangman
         public bool guessedCharacterWasCorrect(char c)
         {
             bool positiveMatch = false;
-            string selectedPuzzleAsString = _selectedPuzzle;
 
             string guessedLetterAsString = Char.ToString(c);
             int guessedLetterAscii = Convert.ToInt32(c);
@@ -670,8 +663,8 @@ namespace Drarotra.Hangman
 
             // The pre-check accepts the guess either as typed or in its uppercase form, so a
             // puzzle made only of capitals still registers as a match.
-            if (selectedPuzzleAsString.Contains(guessedLetterAsString) == true ||
-                selectedPuzzleAsString.Contains(guessedLetterAsString.ToUpper()) == true)
+            if (_selectedPuzzle.Contains(guessedLetterAsString) == true ||
+                _selectedPuzzle.Contains(guessedLetterAsString.ToUpper()) == true)
             {
                 positiveMatch = true;
                 addUsedGuess(guessedLetterAsString);

@@ -27,8 +27,7 @@ namespace Drarotra.OftenNeededMethods {
         public static int calcAverageParagraphLength(string text, string[] lines_of_text)
         {
             // text.Length includes line breaks and blank lines. The divisor is always at least 1.
-            int x = text.Length / returnNumParagraphs(lines_of_text);
-            return x;
+            return text.Length / returnNumParagraphs(lines_of_text);
         }
 
         public static int calcAverageLineLength(string[] lines)
@@ -40,9 +39,9 @@ namespace Drarotra.OftenNeededMethods {
                 total_length += lines[m].Length;
                 n_lines++;
             }
-            // total_length / n_lines is integer division and runs before Floor, so 7 / 2 gives 3.
-            // An empty array gives DivideByZeroException.
-            return (int)Math.Floor((double)(total_length / n_lines));
+            // This is integer division, so 7 / 2 gives 3. An empty array gives
+            // DivideByZeroException.
+            return total_length / n_lines;
         }
         public static int calcAverageWordLength(string text)
         {
@@ -55,16 +54,13 @@ namespace Drarotra.OftenNeededMethods {
             num_words = words.GetUpperBound(0) + 1;
             for (int i = 0; i < words.GetUpperBound(0) + 1; i++)
             {
-                string n = words[i];
-                char[] chard = n.ToCharArray();
-                string newword = new string(chard);
+                string newword = words[i];
                 // At most one trailing '.', '?' or '!' is removed. "Hi there." gives (2 + 5) / 2 =
                 // 3.
                 if (newword.EndsWith(".") || newword.EndsWith("?") || newword.EndsWith("!"))
                 {
                     newword = newword.Substring(0, newword.Length - 1);
-                    chard = newword.ToCharArray();
-                    words[i] = new string(chard);
+                    words[i] = newword;
                 }
                 tot_word_length += words[i].Length;
             }
@@ -161,13 +157,11 @@ namespace Drarotra.OftenNeededMethods {
         public static Boolean containsOnlySpaces(string p)
         {
             Boolean answer = true;
-            char ch;
             // An empty string returns true. Only character 32 counts, not tabs or other
             // whitespace.
             foreach (char c in p)
             {
-                ch = c;
-                if (Convert.ToInt32(ch) == 32) {
+                if (Convert.ToInt32(c) == 32) {
                 } else {
                     answer = false;
                     break;
@@ -178,11 +172,9 @@ namespace Drarotra.OftenNeededMethods {
         public static Boolean containsOneOrMoreSpaces(string p)
         {
             Boolean answer = false;
-            char ch;
             foreach (char c in p)
             {
-                ch = c;
-                if (Convert.ToInt32(ch) == 32)
+                if (Convert.ToInt32(c) == 32)
                 {
                     answer = true;
                     break;
@@ -466,10 +458,9 @@ namespace Drarotra.OftenNeededMethods {
         }
         public static int returnRandomIntegerBetweenMin_And_MaxMinusOne(int min, int max)
         {
-            Random r = Random.Shared;     // One shared generator, so draws in the same millisecond differ.
-            // max is exclusive. Next throws ArgumentOutOfRangeException when min > max.
-            int randomNumber = r.Next(min, max);
-            return randomNumber;
+            // One shared generator, so draws in the same millisecond differ. max is exclusive. Next
+            // throws ArgumentOutOfRangeException when min > max.
+            return Random.Shared.Next(min, max);
         }
         public static string returnStringAfterRemovingExcessWhitespace(string p)
         {
