@@ -1,7 +1,6 @@
 namespace Drarotra.OftenNeededMethods {
     using System;
     using System.Collections;
-    using c = System.Console;
     using System.Diagnostics;
     using System.Text.RegularExpressions;
     using System.Security.Cryptography;
@@ -154,12 +153,12 @@ namespace Drarotra.OftenNeededMethods {
             }
             return modified_lines;
         }
-        public static Boolean containsOnlySpaces(string p)
+        public static Boolean containsOnlySpaces(string text)
         {
             Boolean answer = true;
             // An empty string returns true. Only character 32 counts, not tabs or other
             // whitespace.
-            foreach (char c in p)
+            foreach (char c in text)
             {
                 if (Convert.ToInt32(c) == 32) {
                 } else {
@@ -169,10 +168,10 @@ namespace Drarotra.OftenNeededMethods {
             }
             return answer;
         }
-        public static Boolean containsOneOrMoreSpaces(string p)
+        public static Boolean containsOneOrMoreSpaces(string text)
         {
             Boolean answer = false;
-            foreach (char c in p)
+            foreach (char c in text)
             {
                 if (Convert.ToInt32(c) == 32)
                 {
@@ -201,11 +200,11 @@ namespace Drarotra.OftenNeededMethods {
             value = Regex.Replace(value, @"\s+", " ");
             return value;
         }
-        public static string getSHA1(string ipString) {
+        public static string getSHA1(string text) {
             using SHA1 sha = new SHA1CryptoServiceProvider();
             // Encoding.Default is the machine's ANSI code page. Non-ASCII input can therefore hash
             // differently on machines with different code pages.
-            byte[] data = Encoding.Default.GetBytes(ipString.ToCharArray());
+            byte[] data = Encoding.Default.GetBytes(text.ToCharArray());
             byte[] result = sha.ComputeHash(data);
             // SHA-1 gives 20 bytes, which is 40 hex characters with "x2".
             StringBuilder sb = new StringBuilder(40);
@@ -221,10 +220,10 @@ namespace Drarotra.OftenNeededMethods {
             }
             return answer;
         }
-        public static Boolean isUpperCaseLetter(char p) {
+        public static Boolean isUpperCaseLetter(char character) {
             Boolean answer = false;
-            int temp = Convert.ToInt32(p);
-            if (temp >= 65 && temp <= 90)
+            int asciival = Convert.ToInt32(character);
+            if (asciival >= 65 && asciival <= 90)
             {
                 answer = true;
             }
@@ -238,20 +237,20 @@ namespace Drarotra.OftenNeededMethods {
             Regex r = new Regex(@"^(([a-zA-Z]\:)|(\\))(\\{1}|((\\{1})[^\\]([^/:*?<>" + "\"" + @"|]*))+)$");
             return r.IsMatch(path);
         }
-        public static Boolean isVowel(char p) {
+        public static Boolean isVowel(char character) {
             Boolean answer = false;
             // 'y' counts as a vowel here.
             var v = "aeiouy";
-            if (v.Contains(Convert.ToString(p).ToLower())) {
+            if (v.Contains(Convert.ToString(character).ToLower())) {
                 answer = true;
             }
             else {
             }
             return answer;
         }
-        public static Boolean isNumeric(char p) {
+        public static Boolean isNumeric(char character) {
             Boolean answer = true;
-            int asciival = Convert.ToInt32(p);
+            int asciival = Convert.ToInt32(character);
             if (asciival < 48)
             {
                 answer = false;
@@ -266,10 +265,10 @@ namespace Drarotra.OftenNeededMethods {
                 return answer;
             }
         }
-        public static Boolean isAlphanumeric(char p)
+        public static Boolean isAlphanumeric(char character)
         {
             Boolean answer = true;
-            int asciival = Convert.ToInt32(p);
+            int asciival = Convert.ToInt32(character);
             if (asciival < 48) {
                 answer = false;
                 return answer;
@@ -327,12 +326,12 @@ namespace Drarotra.OftenNeededMethods {
             return total;
         }
 
-        public static string[] parseWordsViaSinglespaceDelimeter(string p)
+        public static string[] parseWordsViaSinglespaceDelimeter(string text)
         {
-            p = returnStringAfterRemovingExcessWhitespace(p.Trim());
+            text = returnStringAfterRemovingExcessWhitespace(text.Trim());
             // Excess whitespace is already collapsed and trimmed, so only an empty input yields an
             // empty word.
-            string[] words = p.Split(' ');
+            string[] words = text.Split(' ');
             return words;
         }
         /// <summary>
@@ -379,21 +378,21 @@ namespace Drarotra.OftenNeededMethods {
             }
             return text;
         }
-        public static ArrayList removeDuplicatesFromStringArray(string[] p)
+        public static ArrayList removeDuplicatesFromStringArray(string[] lines)
         {
             ArrayList stringslist = new ArrayList();
             stringslist.Clear();
-            for (int i = 0; i < p.Length; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
                 // The first occurrence is kept, in input order. Empty strings are always dropped.
                 // Contains is a linear search, so the cost grows with the square of the count.
-                if (!stringslist.Contains(p[i]) && p[i] != string.Empty)
+                if (!stringslist.Contains(lines[i]) && lines[i] != string.Empty)
                 {
-                    stringslist.Add(p[i]);
+                    stringslist.Add(lines[i]);
                 }
                 else {
-                    Debug.WriteLine("repeated line: '" + p[i] + "'");
-                    if (p[i].Length == 0) {
+                    Debug.WriteLine("repeated line: '" + lines[i] + "'");
+                    if (lines[i].Length == 0) {
                         Debug.WriteLine("element " + i + " passed to TextHelper.removeDuplicates is zero-length");
                     }
                 }
@@ -411,16 +410,16 @@ namespace Drarotra.OftenNeededMethods {
             return modtext;
         }
 
-        public static long returnFileLength(string p)
+        public static long returnFileLength(string path)
         {
-            if (!File.Exists(p))
+            if (!File.Exists(path))
             {
                 // -1 marks a missing file, so it is distinct from an empty file's 0.
                 return -1;
             }
             else
             {
-                FileInfo fi = new FileInfo(p);
+                FileInfo fi = new FileInfo(path);
                 return fi.Length;
             }
         }
@@ -462,7 +461,7 @@ namespace Drarotra.OftenNeededMethods {
             // throws ArgumentOutOfRangeException when min > max.
             return Random.Shared.Next(min, max);
         }
-        public static string returnStringAfterRemovingExcessWhitespace(string p)
+        public static string returnStringAfterRemovingExcessWhitespace(string text)
         {
             // http://stackoverflow.com/questions/206717/how-do-i-replace-multiple-spaces-with-a-single-space-in-c-sharp
             string normalize(string s)
@@ -470,8 +469,8 @@ namespace Drarotra.OftenNeededMethods {
                 return Regex.Replace(s, @"\s+", " ");
             }
 
-            p = normalize(p);
-            return p;
+            text = normalize(text);
+            return text;
         }
         public static string returnSubstringEndedByPeriod(string text)
         {
@@ -528,7 +527,7 @@ namespace Drarotra.OftenNeededMethods {
             }
             return total;
         }
-        public static void saveStringToFile(string p, string fullpath)
+        public static void saveStringToFile(string text, string fullpath)
         {
             // An invalid path writes nothing and raises nothing. A valid path to an existing file
             // overwrites it.
@@ -544,7 +543,7 @@ namespace Drarotra.OftenNeededMethods {
                 }
                 using (StreamWriter sw = new StreamWriter(fullpath))
                 {
-                    sw.Write(p);
+                    sw.Write(text);
                 }
             }
         }
@@ -618,15 +617,15 @@ namespace Drarotra.OftenNeededMethods {
             // the end of a breakText that ends the output.
             return builder.ToString().TrimEnd();
         }
-        public static string xorString(string p, int key)
+        public static string xorString(string text, int key)
         {
             string newstring = string.Empty;
-            for (int i = 0; i < p.Length; i++)
+            for (int i = 0; i < text.Length; i++)
             {
                 // XOR with the same key twice restores the input. ConvertFromUtf32 throws
                 // ArgumentOutOfRangeException when the result falls in the surrogate range (0xD800
                 // to 0xDFFF) or above 0x10FFFF.
-                int chr = p[i];
+                int chr = text[i];
                 chr = chr ^ key;
                 newstring = newstring + char.ConvertFromUtf32(chr);
             }
